@@ -40,7 +40,8 @@ namespace ZenneZaeatherDatabaseEditor
         }
 
         /// <summary>
-        /// Disposes the Graphics it receives; any drawing error is swallowed.
+        /// Draws with the Graphics it receives and leaves it to the caller; any drawing error is
+        /// swallowed.
         /// </summary>
         public void Draw(Graphics g, Font Fnt, Rectangle Bounds)
         {
@@ -64,11 +65,6 @@ namespace ZenneZaeatherDatabaseEditor
                 }
             }
             catch(Exception) {}
-            finally
-            {
-                if (g != null)
-                    g.Dispose();
-            }
         }
 
         private string GetRowString(int RowIndex)

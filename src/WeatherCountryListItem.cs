@@ -35,8 +35,8 @@ namespace ZenneZaeatherDatabaseEditor
         }
 
         /// <summary>
-        /// Disposes the Graphics it receives, so the caller must not use g afterwards; drawing
-        /// errors are ignored.
+        /// Draws with the Graphics it receives and leaves it to the caller; drawing errors are
+        /// ignored.
         /// </summary>
         public void Draw(Graphics g, Font Fnt, Rectangle Bounds)
         {
@@ -62,11 +62,6 @@ namespace ZenneZaeatherDatabaseEditor
                 }
             }
             catch(Exception) {}
-            finally
-            {
-                if (g != null)
-                    g.Dispose();
-            }
         }
 
         private string GetRowString(int RowIndex)

@@ -506,9 +506,9 @@ namespace System.Windows.Forms
 					  SetOffScreenProperties(ClientSize.Width,ClientSize.Height);
 					  
 				  }
-			  // Maximum is the last item index, so Value is a row index. An empty list sets it to
-			  // -1.
-			  _vScrollBar.Maximum = _items.Count-1;
+			  // Maximum is the last item index, so Value is a row index. An empty list keeps it at
+			  // 0, so Minimum and Value are not pulled down to -1.
+			  _vScrollBar.Maximum = Math.Max(_items.Count-1,0);
 
 		}
 		/// <summary>
@@ -530,7 +530,6 @@ namespace System.Windows.Forms
 				}
 				_offScreen = new Bitmap(Width, Height);
 				_offScreenGraphics = Graphics.FromImage(_offScreen);
-				_offScreenHdc = _offScreenGraphics.GetHdc();
 			}
 			catch(Exception) {}
 		}
