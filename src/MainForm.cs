@@ -236,7 +236,7 @@ namespace ZenneZaeatherDatabaseEditor
 			{
 				// With no country selected, SelectedItem is null, .Name throws, and the catch
 				// leaves nothing added.
-				WeatherCity weatherCity = WeatherCityForm.CreateWeatherCity(((WeatherCountry)_comboBoxCountry.SelectedItem).Name);
+				WeatherCity weatherCity = WeatherCityDataForm.CreateWeatherCity(((WeatherCountry)_comboBoxCountry.SelectedItem).Name);
 
 				if(weatherCity != null)
 				{
@@ -265,7 +265,7 @@ namespace ZenneZaeatherDatabaseEditor
 
 					// The city is edited in place. It is the same object held in _weatherCityList,
 					// so refreshing the view is enough and nothing needs reloading.
-					if(WeatherCityForm.EditWeatherCity(weatherCityListItem.WeatherCity))
+					if(WeatherCityDataForm.EditWeatherCity(weatherCityListItem.WeatherCity))
 					{
 						if(WeatherDatabase.UpdateWeatherCity(weatherCityListItem.WeatherCity))
 						{
