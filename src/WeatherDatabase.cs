@@ -245,8 +245,8 @@ namespace ZenneZaeatherDatabaseEditor
         }
 
         /// <summary>
-        /// Matches by id, so the name may change freely; cities stay linked to the old name because
-        /// they refer to countries by name.
+        /// Matches by id, so the name may change freely; the country's cities, which refer to it by
+        /// name, are moved to the new name with it.
         /// </summary>
         public static bool UpdateWeatherCountry(WeatherCountry Country)
         {
@@ -254,7 +254,8 @@ namespace ZenneZaeatherDatabaseEditor
             {
                 SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
-                cmd.CommandText = "Update countries Set country=@country Where id=@id";
+                cmd.CommandText = "Update cities Set country=@country Where country=(Select country From countries Where id=@id); " +
+                    "Update countries Set country=@country Where id=@id";
                 SQLiteParameter param = cmd.Parameters.Add("@id", DbType.Int64);
                 param.Value = Country.Id;
                 param = cmd.Parameters.Add("@country", DbType.String);
@@ -320,8 +321,17 @@ namespace ZenneZaeatherDatabaseEditor
         }
 
         /// <summary>
+        /// All cities of every country, ordered by name as the per-country overload orders them;
+        /// returns null on error.
+        /// </summary>
+        public static List<WeatherCity> LoadWeatherCityList()
+        {
+            return LoadWeatherCityList(null);
+        }
+
+        /// <summary>
         /// Cities are matched by country name, not id, so Country.Name must equal the stored text
-        /// exactly; returns null on error.
+        /// exactly; a null Country loads every city. Returns null on error.
         /// </summary>
         public static List<WeatherCity> LoadWeatherCityList(WeatherCountry Country)
         {
@@ -331,9 +341,16 @@ namespace ZenneZaeatherDatabaseEditor
 
                 SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
-                cmd.CommandText = "Select id, cityName, state ,country, accuweatherCode from cities where country=@country order by cityName";
-                SQLiteParameter param = cmd.Parameters.Add("@country", DbType.String);
-                param.Value = Country.Name;
+                if (Country == null)
+                {
+                    cmd.CommandText = "Select id, cityName, state ,country, accuweatherCode from cities order by cityName";
+                }
+                else
+                {
+                    cmd.CommandText = "Select id, cityName, state ,country, accuweatherCode from cities where country=@country order by cityName";
+                    SQLiteParameter param = cmd.Parameters.Add("@country", DbType.String);
+                    param.Value = Country.Name;
+                }
 
                 _conn.Open();
                 SQLiteDataReader reader = cmd.ExecuteReader();
