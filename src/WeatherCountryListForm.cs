@@ -38,7 +38,6 @@ namespace ZenneZaeatherDatabaseEditor
         private MenuItem menuItem6;
         private MenuItem _cmenuItemDeleteCountry;
 
-        private List<WeatherCountry> _weatherCountryList;
         private ListBoxEx _listBoxWeatherCountry;
 
         protected override void Dispose(bool disposing)
@@ -240,6 +239,7 @@ namespace ZenneZaeatherDatabaseEditor
                 {
                     MessageBox.Show("The file's write protection couldn't be removed.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                     Application.Exit();
+                    return;
                 }
             }
 
@@ -413,15 +413,14 @@ namespace ZenneZaeatherDatabaseEditor
         }
 
         /// <summary>
-        /// Replaces _weatherCountryList with a fresh load from the database and rebuilds every
-        /// item, which resets the selection.
+        /// Loads the countries from the database again and rebuilds every item, which resets the
+        /// selection.
         /// </summary>
         private void UpdateCountryListView()
         {
             try
             {
-                _weatherCountryList = WeatherDatabase.LoadWeatherCountryList();
-                CreateWeatherCountryListBoxItems(_weatherCountryList);
+                CreateWeatherCountryListBoxItems(WeatherDatabase.LoadWeatherCountryList());
             }
             catch (Exception)
             {
