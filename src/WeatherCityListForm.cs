@@ -235,8 +235,6 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                // While the list is empty e.Index can be -1; the indexer then throws and nothing
-                // is drawn.
                 WeatherCityListItem cle = (WeatherCityListItem)_listBoxWeatherCity.Items[e.Index];
                 cle.Draw(e.Graphics, _listBoxWeatherCity.Font, e.Bounds);
             }

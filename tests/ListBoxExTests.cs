@@ -55,13 +55,15 @@ namespace ZenneZaeatherDatabaseEditor.Tests
         }
 
         [Fact]
-        public void AnEmptyListPaints()
+        public void AnEmptyListPaintsAndDownSelectsNothing()
         {
             using (ListBoxEx list = new ListBoxEx())
             {
                 list.Bounds = new Rectangle(0, 0, 100, 100);
                 list.EndUpdate();
                 Paint(list).Dispose();
+                Ui.Call(list, "OnKeyDown", new KeyEventArgs(Keys.Down));
+                Assert.Equal(-1, list.SelectedIndex);
             }
         }
 

@@ -346,10 +346,10 @@ namespace System.Windows.Forms
 			switch(e.KeyCode)
 			{
 				case Keys.Down:
-					// Maximum is Count - 1, so this stops at the last item. The increment goes
-					// through the SelectedIndex setter, which raises SelectedIndexChanged before
-					// the view scrolls.
-					if(SelectedIndex < _vScrollBar.Maximum)
+					// Stops at the last item, and an empty list, whose Maximum stays 0, has none.
+					// The increment goes through the SelectedIndex setter, which raises
+					// SelectedIndexChanged before the view scrolls.
+					if(SelectedIndex < _items.Count-1)
 					{
 						EnsureVisible(++SelectedIndex);
 						Refresh();
