@@ -133,14 +133,14 @@ namespace ZenneZaeatherDatabaseEditor
             {
                 List<WeatherCountry> countryList = new List<WeatherCountry>();
 
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "Select id, country from countries order by country";
 
                 _conn.Open();
-                // The reader is not closed before Close in the finally block; the connection is
-                // closed while the reader is still open.
-                SQLiteDataReader reader = cmd.ExecuteReader();
+                // The reader and then the command are disposed as the try block ends, before Close
+                // in the finally block, so no statement keeps the closed connection's file open.
+                using SQLiteDataReader reader = cmd.ExecuteReader();
 
                 while (reader.Read())
                 {
@@ -179,6 +179,7 @@ namespace ZenneZaeatherDatabaseEditor
 
                 _conn.Open();
                 int rows = cmd.ExecuteNonQuery();
+                cmd.Dispose();
 
                 cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
@@ -188,6 +189,7 @@ namespace ZenneZaeatherDatabaseEditor
                 // This runs even when the insert changed no rows, so Id may be set to an older
                 // row's id while the method returns false.
                 long newId = (long)cmd.ExecuteScalar();
+                cmd.Dispose();
 
                 Country.Id = newId;
 
@@ -217,7 +219,7 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "Select Count(*) From countries Where country=@country";
                 SQLiteParameter param = cmd.Parameters.Add("@country", DbType.String);
@@ -252,7 +254,7 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "Update cities Set country=@country Where country=(Select country From countries Where id=@id); " +
                     "Update countries Set country=@country Where id=@id";
@@ -289,7 +291,7 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "Delete From countries Where id=@id";
                 SQLiteParameter param = cmd.Parameters.Add("@id", DbType.Int64);
@@ -339,7 +341,7 @@ namespace ZenneZaeatherDatabaseEditor
             {
                 List<WeatherCity> cityList = new List<WeatherCity>();
 
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 if (Country == null)
                 {
@@ -353,7 +355,7 @@ namespace ZenneZaeatherDatabaseEditor
                 }
 
                 _conn.Open();
-                SQLiteDataReader reader = cmd.ExecuteReader();
+                using SQLiteDataReader reader = cmd.ExecuteReader();
 
                 while (reader.Read())
                 {
@@ -395,7 +397,7 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "Select Count(*) From cities Where cityName=@cityName";
                 SQLiteParameter param = cmd.Parameters.Add("@cityName", DbType.String);
@@ -442,6 +444,7 @@ namespace ZenneZaeatherDatabaseEditor
 
                 _conn.Open();
                 int rows = cmd.ExecuteNonQuery();
+                cmd.Dispose();
 
                 cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
@@ -449,6 +452,7 @@ namespace ZenneZaeatherDatabaseEditor
                 // inserted.
                 cmd.CommandText = "Select id From cities Order By id Desc Limit 1";
                 long newId = (long)cmd.ExecuteScalar();
+                cmd.Dispose();
 
                 City.Id = newId;
                 
@@ -474,7 +478,7 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 // Every field is rewritten from the object, so Country must hold the exact name of
                 // an existing country or the city leaves that country's list.
@@ -515,7 +519,7 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "Delete From Cities Where id=@id";
                 SQLiteParameter param = cmd.Parameters.Add("@id", DbType.Int64);
@@ -550,7 +554,7 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                SQLiteCommand cmd = _conn.CreateCommand();
+                using SQLiteCommand cmd = _conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "Delete From Cities Where country=@country";
                 SQLiteParameter param = cmd.Parameters.Add("@country", DbType.String);
