@@ -61,6 +61,7 @@ namespace ZenneZaeatherDatabaseEditor
 
                     g.DrawString(GetRowString(i), f, _rowBrush[i], rect, 
                         _rowStringFormat);
+                    f.Dispose();
                     rect.Y += rect.Height;
                 }
             }

@@ -50,7 +50,7 @@ namespace ZenneZaeatherDatabaseEditor
                 for (int i = 0; i < _itemRowCount; i++)
                 {
                     Font f;
-                    // The Font made here is never disposed.
+                    // The Font made here is disposed once its row is drawn.
                     if (i == 0)
                         f = new Font(Fnt.Name, Fnt.Size, FontStyle.Bold);
                     else
@@ -58,6 +58,7 @@ namespace ZenneZaeatherDatabaseEditor
 
                     g.DrawString(GetRowString(i), f, _rowBrush[i], rect, 
                         _rowStringFormat);
+                    f.Dispose();
                     rect.Y += rect.Height;
                 }
             }
