@@ -381,7 +381,7 @@ namespace System.Windows.Forms
 			// happens from OnResize or EndUpdate.
 			Graphics r = Graphics.FromImage(_offScreen);
 				
-			r.FillRectangle(new SolidBrush(BackColor),ClientRectangle);
+			using(SolidBrush b = new SolidBrush(BackColor)) r.FillRectangle(b,ClientRectangle);
 			
 			Rectangle rect;
 			Rectangle rectLine;
@@ -400,20 +400,20 @@ namespace System.Windows.Forms
 					// The selected row gets the highlight colour instead of the even colour. Odd
 					// rows are left showing the back colour filled above.
 					if(i == SelectedIndex)
-						r.FillRectangle(new SolidBrush(SystemColors.Highlight),rect);
+						using(SolidBrush b = new SolidBrush(SystemColors.Highlight)) r.FillRectangle(b,rect);
 					else
 						if(i % 2 == 0)
-						r.FillRectangle(new SolidBrush(_evenItemColor),rect);
+						using(SolidBrush b = new SolidBrush(_evenItemColor)) r.FillRectangle(b,rect);
 					
 					if(_showLines)
 					{
 						// The line is drawn at the top edge of each row. Its end X is Width, not X
 						// + Width, which gives the same result only while ClientRectangle.X is 0.
-						r.DrawLine(new Pen(SystemColors.ActiveBorder),rectLine.X,rectLine.Y,rectLine.Width,rectLine.Y);					
+						using(Pen p = new Pen(SystemColors.ActiveBorder)) r.DrawLine(p,rectLine.X,rectLine.Y,rectLine.Width,rectLine.Y);					
 					}
 					if(_drawMode==DrawMode.Normal)
 					{
-						r.DrawString(_items[i].ToString(),Font,new SolidBrush(ForeColor),rect);
+						using(SolidBrush b = new SolidBrush(ForeColor)) r.DrawString(_items[i].ToString(),Font,b,rect);
 					}
 					else
 					{
@@ -447,6 +447,8 @@ namespace System.Windows.Forms
 			_vScrollBar.Bounds = new Rectangle(ClientSize.Width-_scrollWidth,0,_scrollWidth,ClientSize.Height);
 
 			SetViewProperties();
+
+			base.OnResize(e);
 		}
 		/// <summary>
 		/// [C#] Raises the SelectedIndexChanged event.
@@ -528,7 +530,9 @@ namespace System.Windows.Forms
 					_offScreenGraphics.Dispose();
 					_offScreen.Dispose();
 				}
-				_offScreen = new Bitmap(Width, Height);
+				// At least one pixel each way, so a list narrower than the scroll bar or with no
+				// height still gets a bitmap in place of the one just disposed.
+				_offScreen = new Bitmap(Math.Max(Width,1), Math.Max(Height,1));
 				_offScreenGraphics = Graphics.FromImage(_offScreen);
 			}
 			catch(Exception) {}
