@@ -55,6 +55,7 @@ namespace ZenneZaeatherDatabaseEditor
                 if (Key != null)
                 {
                     data = Key.GetValue("Weather.ServerURLOverride");
+                    Key.Close();
 
                     if (data == null)
                     {
@@ -91,15 +92,17 @@ namespace ZenneZaeatherDatabaseEditor
                 if (Key != null)
                 {
                     // An empty box is never written, so clearing the text keeps the value already
-                    // stored rather than deleting it.
-                    if (!String.IsNullOrEmpty(_textBoxServerUrl.Text))
+                    // stored rather than deleting it; nor is the error text shown when reading failed.
+                    if (!String.IsNullOrEmpty(_textBoxServerUrl.Text) && (_textBoxServerUrl.Text != @"HKCU\Software\HTC\Manila don't exist"))
                     {
                         Key.SetValue("Weather.ServerURLOverride", _textBoxServerUrl.Text, Microsoft.Win32.RegistryValueKind.String);
+                        Key.Close();
 
                         return true;
                     }
                     else
                     {
+                        Key.Close();
                         return false;
                     }
                 }
