@@ -34,6 +34,7 @@ namespace ZenneZaeatherDatabaseEditor
 				if(components != null)
 				{
 					components.Dispose();
+					_listBoxWeatherCity.Font.Dispose();
 				}
 			}
 			base.Dispose( disposing );
@@ -57,7 +58,8 @@ namespace ZenneZaeatherDatabaseEditor
 			this.menuItem1 = new System.Windows.Forms.MenuItem();
 			this._menuItemDeleteCity = new System.Windows.Forms.MenuItem();
 			this._comboBoxCountry = new System.Windows.Forms.ComboBox();
-			this._inputPanel = new Microsoft.WindowsCE.Forms.InputPanel();
+			this.components = new System.ComponentModel.Container();
+			this._inputPanel = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
 			this._panel = new System.Windows.Forms.Panel();
 			this.SuspendLayout();
 			// 

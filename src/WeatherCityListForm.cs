@@ -36,6 +36,7 @@ namespace ZenneZaeatherDatabaseEditor
             if (disposing && (components != null))
             {
                 components.Dispose();
+                _listBoxWeatherCity.Font.Dispose();
             }
 
             base.Dispose(disposing);
@@ -56,7 +57,8 @@ namespace ZenneZaeatherDatabaseEditor
         	this._menuItemEditCity = new System.Windows.Forms.MenuItem();
         	this.menuItem1 = new System.Windows.Forms.MenuItem();
         	this._menuItemDeleteCity = new System.Windows.Forms.MenuItem();
-        	this._inputPanel = new Microsoft.WindowsCE.Forms.InputPanel();
+        	this.components = new System.ComponentModel.Container();
+        	this._inputPanel = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
         	this._panel = new System.Windows.Forms.Panel();
         	this._contextMenu = new System.Windows.Forms.ContextMenu();
         	this._cmenuItemAddCity = new System.Windows.Forms.MenuItem();
@@ -198,6 +200,7 @@ namespace ZenneZaeatherDatabaseEditor
                 CityForm = new WeatherCityListForm(WeatherCountry);
 
                 dr = CityForm.ShowDialog();
+                CityForm.Dispose();
             }
             catch
             {

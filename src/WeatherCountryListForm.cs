@@ -45,6 +45,7 @@ namespace ZenneZaeatherDatabaseEditor
             if (disposing && (components != null))
             {
                 components.Dispose();
+                _listBoxWeatherCountry.Font.Dispose();
             }
 
             base.Dispose(disposing);
@@ -69,7 +70,8 @@ namespace ZenneZaeatherDatabaseEditor
             this._menuItemEditCountry = new System.Windows.Forms.MenuItem();
             this.menuItem3 = new System.Windows.Forms.MenuItem();
             this._menuItemDeleteCountry = new System.Windows.Forms.MenuItem();
-            this._inputPanel = new Microsoft.WindowsCE.Forms.InputPanel();
+            this.components = new System.ComponentModel.Container();
+            this._inputPanel = new Microsoft.WindowsCE.Forms.InputPanel(this.components);
             this._panel = new System.Windows.Forms.Panel();
             this._contextMenu = new System.Windows.Forms.ContextMenu();
             this._cmenuItemOptions = new System.Windows.Forms.MenuItem();

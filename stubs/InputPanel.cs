@@ -1,13 +1,22 @@
 // Stand-in for Microsoft.WindowsCE.Forms.InputPanel, the phone's on-screen keyboard, which does not
 // exist for Mono. Nothing here shows a keyboard; it holds only the members that the forms use.
 using System;
+using System.ComponentModel;
 using System.Drawing;
 
 namespace Microsoft.WindowsCE.Forms
 {
-    public class InputPanel
+    public class InputPanel : Component
     {
         private bool _enabled;
+
+        /// <summary>
+        /// Joins the form's container, so disposing the form disposes the panel.
+        /// </summary>
+        public InputPanel(IContainer container)
+        {
+            container.Add(this);
+        }
 
         public event EventHandler EnabledChanged;
 
