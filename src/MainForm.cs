@@ -175,6 +175,7 @@ namespace ZenneZaeatherDatabaseEditor
 				{
 					MessageBox.Show("File write protection could't removed.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 					Application.Exit();
+					return;
 				}
 			}
 			
@@ -207,9 +208,9 @@ namespace ZenneZaeatherDatabaseEditor
 			// The panel shrinks by the input panel's height while it is shown, so the list is not
 			// hidden beneath it.
 			if(_inputPanel.Enabled)
-				_panel.Height = this.Height - _comboBoxCountry.Height - _inputPanel.Bounds.Height;
+				_panel.Height = this.ClientSize.Height - _comboBoxCountry.Height - _inputPanel.Bounds.Height;
 			else
-				_panel.Height = this.Height - _comboBoxCountry.Height;
+				_panel.Height = this.ClientSize.Height - _comboBoxCountry.Height;
 		}
 
 		private void _listBoxWeatherCity_OnDrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
@@ -266,11 +267,17 @@ namespace ZenneZaeatherDatabaseEditor
 					WeatherCityListItem weatherCityListItem = (WeatherCityListItem)_listBoxWeatherCity.Items[_listBoxWeatherCity.SelectedIndex];
 
 					// The city is edited in place. It is the same object held in _weatherCityList,
-					// so refreshing the view is enough and nothing needs reloading.
+					// so after a stored edit refreshing the view is enough; after a failed one the
+					// cities are loaded again to drop the edit.
 					if(WeatherCityDataForm.EditWeatherCity(weatherCityListItem.WeatherCity))
 					{
 						if(WeatherDatabase.UpdateWeatherCity(weatherCityListItem.WeatherCity))
 						{
+							UpdateCityListView();
+						}
+						else
+						{
+							_weatherCityList = WeatherDatabase.LoadWeatherCityList();
 							UpdateCityListView();
 						}
 					}

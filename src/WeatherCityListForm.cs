@@ -226,11 +226,11 @@ namespace ZenneZaeatherDatabaseEditor
             {
                 // Shrinks the panel by the input panel height so the list stays above the
                 // on-screen keyboard.
-                _panel.Height = (Height - _inputPanel.Bounds.Height);
+                _panel.Height = (ClientSize.Height - _inputPanel.Bounds.Height);
             }
             else
             {
-                _panel.Height = (Height);
+                _panel.Height = (ClientSize.Height);
             }
         }
 
@@ -431,11 +431,16 @@ namespace ZenneZaeatherDatabaseEditor
                 {
                     WeatherCityListItem wcli = (WeatherCityListItem)_listBoxWeatherCity.Items[_listBoxWeatherCity.SelectedIndex];
 
-                    // The database is written only when the edit form reports a change, and the
-                    // list is reloaded only when that write succeeds.
+                    // The database is written only when the edit form reports a change. The list
+                    // is reloaded after the write, so a failed write also drops the edit that the
+                    // form made to the city in place.
                     if (WeatherCityDataForm.EditWeatherCity(wcli.WeatherCity))
                     {
                         if (WeatherDatabase.UpdateWeatherCity(wcli.WeatherCity))
+                        {
+                            UpdateCityListView();
+                        }
+                        else
                         {
                             UpdateCityListView();
                         }

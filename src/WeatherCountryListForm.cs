@@ -267,11 +267,11 @@ namespace ZenneZaeatherDatabaseEditor
             {
                 // Shrinks the panel by the input panel height so the list stays above the
                 // on-screen keyboard.
-                _panel.Height = (Height - _inputPanel.Bounds.Height);
+                _panel.Height = (ClientSize.Height - _inputPanel.Bounds.Height);
             }
             else
             {
-                _panel.Height = (Height);
+                _panel.Height = (ClientSize.Height);
             }
         }
 
@@ -352,11 +352,16 @@ namespace ZenneZaeatherDatabaseEditor
             {
                 WeatherCountryListItem wcli = SelectedWeatherCountryListItem();
 
-                // The database is written only when the edit form reports a change, and the list
-                // is reloaded only when that write succeeds.
+                // The database is written only when the edit form reports a change. The list is
+                // reloaded after the write, so a failed write also drops the new name that the
+                // form gave the country in place.
                 if ((wcli != null) && WeatherCountryDataForm.EditWeatherCountry(wcli.WeatherCountry))
                 {
                     if (WeatherDatabase.UpdateWeatherCountry(wcli.WeatherCountry))
+                    {
+                        UpdateCountryListView();
+                    }
+                    else
                     {
                         UpdateCountryListView();
                     }
