@@ -432,18 +432,12 @@ namespace ZenneZaeatherDatabaseEditor
                     WeatherCityListItem wcli = (WeatherCityListItem)_listBoxWeatherCity.Items[_listBoxWeatherCity.SelectedIndex];
 
                     // The database is written only when the edit form reports a change. The list
-                    // is reloaded after the write, so a failed write also drops the edit that the
-                    // form made to the city in place.
+                    // is reloaded after the write whatever its result, so a failed write also drops
+                    // the edit that the form made to the city in place.
                     if (WeatherCityDataForm.EditWeatherCity(wcli.WeatherCity))
                     {
-                        if (WeatherDatabase.UpdateWeatherCity(wcli.WeatherCity))
-                        {
-                            UpdateCityListView();
-                        }
-                        else
-                        {
-                            UpdateCityListView();
-                        }
+                        WeatherDatabase.UpdateWeatherCity(wcli.WeatherCity);
+                        UpdateCityListView();
                     }
                 }
             }

@@ -353,18 +353,12 @@ namespace ZenneZaeatherDatabaseEditor
                 WeatherCountryListItem wcli = SelectedWeatherCountryListItem();
 
                 // The database is written only when the edit form reports a change. The list is
-                // reloaded after the write, so a failed write also drops the new name that the
-                // form gave the country in place.
+                // reloaded after the write whatever its result, so a failed write also drops the
+                // new name that the form gave the country in place.
                 if ((wcli != null) && WeatherCountryDataForm.EditWeatherCountry(wcli.WeatherCountry))
                 {
-                    if (WeatherDatabase.UpdateWeatherCountry(wcli.WeatherCountry))
-                    {
-                        UpdateCountryListView();
-                    }
-                    else
-                    {
-                        UpdateCountryListView();
-                    }
+                    WeatherDatabase.UpdateWeatherCountry(wcli.WeatherCountry);
+                    UpdateCountryListView();
                 }
             }
             catch (Exception)
