@@ -10,6 +10,9 @@ namespace ZenneZaeatherDatabaseEditor
         private const string _defaultServerUrl = 
             "http://weather.example/htcweather/forecastdata.php?ac=YOUR_ACCESS_CODE&locCode=%25ls&version= 1&device=innovation";
         
+        // Shown in the box when the stored URL can't be read; never stored as the URL.
+        private const string _readErrorText = @"HKCU\Software\HTC\Manila don't exist";
+
         // Constructor
         public OptionForm()
         {
@@ -71,13 +74,13 @@ namespace ZenneZaeatherDatabaseEditor
                 }
                 else
                 {
-                    _textBoxServerUrl.Text = @"HKCU\Software\HTC\Manila don't exist";
+                    _textBoxServerUrl.Text = _readErrorText;
                     return false;
                 }
             }
             catch
             {
-                _textBoxServerUrl.Text = @"HKCU\Software\HTC\Manila don't exist";
+                _textBoxServerUrl.Text = _readErrorText;
                 return false;
             }
         }
@@ -93,7 +96,7 @@ namespace ZenneZaeatherDatabaseEditor
                 {
                     // An empty box is never written, so clearing the text keeps the value already
                     // stored rather than deleting it; nor is the error text shown when reading failed.
-                    if (!String.IsNullOrEmpty(_textBoxServerUrl.Text) && (_textBoxServerUrl.Text != @"HKCU\Software\HTC\Manila don't exist"))
+                    if (!String.IsNullOrEmpty(_textBoxServerUrl.Text) && (_textBoxServerUrl.Text != _readErrorText))
                     {
                         Key.SetValue("Weather.ServerURLOverride", _textBoxServerUrl.Text, Microsoft.Win32.RegistryValueKind.String);
                         Key.Close();
