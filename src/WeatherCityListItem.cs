@@ -11,7 +11,7 @@ namespace ZenneZaeatherDatabaseEditor
     {
         private WeatherCity _wci;
         /// <summary>
-        /// Must match the size of _rowBrush and the cases in GetRowString.
+        /// Sizes _rowBrush and must match the cases in GetRowString.
         /// </summary>
         private const int _itemRowCount = 2;
         private static StringFormat _rowStringFormat;
@@ -23,7 +23,7 @@ namespace ZenneZaeatherDatabaseEditor
             _rowStringFormat.Alignment = StringAlignment.Near;
             _rowStringFormat.LineAlignment = StringAlignment.Center;
 
-            _rowBrush = new SolidBrush[2];
+            _rowBrush = new SolidBrush[_itemRowCount];
             _rowBrush[0] = new SolidBrush(Color.Black);
             _rowBrush[1] = new SolidBrush(Color.MediumBlue);
         }

@@ -19,7 +19,7 @@ namespace ZenneZaeatherDatabaseEditor
             _rowStringFormat.Alignment = StringAlignment.Near;
             _rowStringFormat.LineAlignment = StringAlignment.Center;
 
-            _rowBrush = new SolidBrush[1];
+            _rowBrush = new SolidBrush[_itemRowCount];
             _rowBrush[0] = new SolidBrush(Color.Black);
         }
 
