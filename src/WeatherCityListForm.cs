@@ -196,7 +196,6 @@ namespace ZenneZaeatherDatabaseEditor
 
             try
             {
-                dr = DialogResult.Cancel;
                 CityForm = new WeatherCityListForm(WeatherCountry);
 
                 dr = CityForm.ShowDialog();
@@ -238,8 +237,8 @@ namespace ZenneZaeatherDatabaseEditor
         {
             try
             {
-                WeatherCityListItem cle = (WeatherCityListItem)_listBoxWeatherCity.Items[e.Index];
-                cle.Draw(e.Graphics, _listBoxWeatherCity.Font, e.Bounds);
+                WeatherCityListItem wcli = (WeatherCityListItem)_listBoxWeatherCity.Items[e.Index];
+                wcli.Draw(e.Graphics, _listBoxWeatherCity.Font, e.Bounds);
             }
             catch (Exception)
             {
