@@ -230,7 +230,7 @@ namespace ZenneZaeatherDatabaseEditor
 
 		private void _menuItemEdit_Popup(object sender, System.EventArgs e)
 		{
-			_menuItemEditCity.Enabled = _listBoxWeatherCity.SelectedIndex >= 0 ? true : false;
+			_menuItemEditCity.Enabled = _listBoxWeatherCity.SelectedIndex >= 0;
 		}
 
 		private void menuItemAddCity_Click(object sender, System.EventArgs e)

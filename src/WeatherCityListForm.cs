@@ -261,7 +261,7 @@ namespace ZenneZaeatherDatabaseEditor
         /// </summary>
         private void _menuItemEdit_Popup(object sender, EventArgs e)
         {
-            _menuItemEditCity.Enabled = ((_listBoxWeatherCity.SelectedIndex < 0) ? false : true);
+            _menuItemEditCity.Enabled = (_listBoxWeatherCity.SelectedIndex >= 0);
             _menuItemDeleteCity.Enabled = _menuItemEditCity.Enabled;
 
             _cmenuItemEditCity.Enabled = _menuItemEditCity.Enabled;
