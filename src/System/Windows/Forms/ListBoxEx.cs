@@ -26,10 +26,6 @@ namespace System.Windows.Forms
 		/// </summary>
 		protected Graphics _offScreenGraphics;
 		/// <summary>
-		/// [C#] offscreen graphics device context handle.
-		/// </summary>
-		protected IntPtr _offScreenHdc;
-		/// <summary>
 		/// [C#] Vertical scroll bar
 		/// </summary>
 		protected VScrollBar _vScrollBar;
@@ -526,7 +522,6 @@ namespace System.Windows.Forms
 				{
 					// Frees the old Graphics and bitmap before making new ones, because a new
 					// bitmap is needed for each size.
-					_offScreenHdc = IntPtr.Zero;
 					_offScreenGraphics.Dispose();
 					_offScreen.Dispose();
 				}
